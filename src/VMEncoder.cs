@@ -35,6 +35,21 @@ namespace VMEManagerx64
 		private string sLogName;
 		private bool lInScheduledProcess;
 
+		/// <summary>
+		/// Creates the encoder and listens to its state changes; every step is logged to the file
+		/// sTheLogName.
+		/// </summary>
+		public VMEncoder(string sTheLogName)
+		{
+			this.sLogName = sTheLogName;
+			this.oLog = new Logging();
+			this.oEncoderApp = new WMEncoderLib.WMEncoderApp();
+			this.oEncoder = this.oEncoderApp.Encoder;
+			this.oEncoder.OnStateChange += new WMEncoderLib._IWMEncoderEvents_OnStateChangeEventHandler(this.stateChangedHandler);
+			this.iState = VMEncoder.iSTOPPED;
+			this.sProfileFile = "";
+		}//end constructor
+
 		public void showOrHideEncoder()
 		{
 			if(oEncoderApp.Visible)
