@@ -335,9 +335,9 @@ namespace VMEManagerx64
 		/// setConfigFileValues
 		/// 
 		/// Opens the shared documents path/VME/config.xml file and calls the
-		/// xml writer to create the file.
+		/// xml writer to create the file. Returns false when the file could not be written.
 		/// </summary>
-		private void setConfigFileValues()
+		private bool setConfigFileValues()
 		{
 			// File.Create truncates an existing file before the new content is written. Only
 			// IOException is caught here; UnauthorizedAccessException is not one and reaches the
@@ -357,7 +357,9 @@ namespace VMEManagerx64
 			catch (System.IO.IOException e) 
 			{
 				Console.WriteLine("error occured: " + e.Message);
+				return false;
 			}
+			return true;
 		}
 
 		/// <summary>
@@ -821,12 +823,9 @@ namespace VMEManagerx64
 					}
 				}
 
-				// IO errors are swallowed inside setConfigFileValues, so true can come back even
-				// when nothing was saved. False comes back only when an exception reaches this
-				// catch.
-				setConfigFileValues();
-
-				lRet = true;
+				// False comes back when the file could not be written or an exception reaches
+				// this catch.
+				lRet = setConfigFileValues();
 			}
 			catch (Exception)
 			{

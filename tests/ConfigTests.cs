@@ -110,6 +110,9 @@ namespace VMEManagerx64.Tests
 			Assert.True(oOther.getScheduleLive());
 			Assert.False(oOther.getScheduleMove());
 			Assert.False(oOther.getScheduleMonitor());
+
+			Directory.Delete(Path.Combine(this.sShare, "VME"), true);
+			Assert.False(oConfig.setScheduleProps("c:\\out", "", "", "", "", "", ""));
 		}
 
 		[Fact]
