@@ -121,20 +121,20 @@ namespace VMEManagerx64
 		/// <summary>
 		/// The result is in percent of the whole video: the start offset plus the progress of this
 		/// run, over the duration. For example, a start of 30, a position of 15 and a duration of
-		/// 90 seconds give 50. It returns 0 when stopped.
+		/// 90 seconds give 50. It returns 0 when stopped or when no duration is known.
 		/// </summary>
 		public int getPecentDone()
 		{
 			// find percentage
 			double dPecentage;
 			int iPercentage;
-			if(this.iState == VMEncoder.iSTARTED)
+			if(this.iState == VMEncoder.iSTARTED && this.tsVideoDuration.TotalSeconds > 0)
 			{
 				// While running, the live position is read from the encoder statistics.
 				dPecentage = ((this.iStartPos + this.getCurrentPosition()) / this.tsVideoDuration.TotalSeconds) * 100;
 				iPercentage = (int) Math.Round(dPecentage, 0);
 			}
-			else if(this.iState == VMEncoder.iPAUSED)
+			else if(this.iState == VMEncoder.iPAUSED && this.tsVideoDuration.TotalSeconds > 0)
 			{
 				// While paused the encoder is stopped, so the position saved at pause time is used
 				// instead.

@@ -26,7 +26,13 @@ namespace VMEManagerx64.Tests
 			this.sSource = Path.Combine(this.sFolder, "source.wav");
 			this.sOutput = Path.Combine(this.sFolder, "archive.wmv");
 			this.sLog = Path.Combine(this.sFolder, "encoder.log");
-			int iBytes = 8000 * 4;
+			this.writeSource(4);
+			this.oVMEncoder = new VMEncoder(this.sLog);
+		}
+
+		private void writeSource(int iSeconds)
+		{
+			int iBytes = 8000 * iSeconds;
 			using(BinaryWriter oWriter = new BinaryWriter(File.Create(this.sSource)))
 			{
 				// RIFF header and PCM format: one channel of 8-bit samples at 8000 Hz.
@@ -44,7 +50,6 @@ namespace VMEManagerx64.Tests
 				oWriter.Write(iBytes);
 				oWriter.Write(new byte[iBytes]);
 			}//end using
-			this.oVMEncoder = new VMEncoder(this.sLog);
 		}
 
 		public void Dispose()
@@ -109,6 +114,11 @@ namespace VMEManagerx64.Tests
 			}//end for
 			Assert.True(this.oVMEncoder.hasAutoStopped());
 			Assert.Equal(100, this.oVMEncoder.getPecentDone());
+
+			// A source with no duration gives 0, not a number made of a division by zero.
+			this.writeSource(0);
+			Assert.True(this.start(0));
+			Assert.Equal(0, this.oVMEncoder.getPecentDone());
 		}
 
 		[Fact]
