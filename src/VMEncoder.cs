@@ -601,7 +601,7 @@ namespace VMEManagerx64
 			if(oEncoderApp != null && oEncoder != null)
 			{
 				// The encoder statistic is scaled by 10 and rounded to a whole number.
-				return Convert.ToInt32(Math.Round(((decimal)oEncoder.Statistics.EncodingTime * 10)));
+				return Convert.ToInt32(Math.Round(oEncoder.Statistics.EncodingTime * 10));
 			}
 			else
 			{
