@@ -639,7 +639,7 @@ namespace VMEManagerx64
 							{
 								// Seconds are multiplied by 1000 for MarkIn. For example, 50 gives
 								// 50000.
-								int iMicrosecondsToStart =  iSeconds * 1000;
+								int iMillisecondsToStart =  iSeconds * 1000;
 
 								ocSrcGp = oEncoder.SourceGroupCollection.Item("SG_1");
 								// Every audio and video source in the group gets the same mark-in
@@ -647,12 +647,12 @@ namespace VMEManagerx64
 								for(short i=0; i < ocSrcGp.get_SourceCount(WMEncoderLib.WMENC_SOURCE_TYPE.WMENC_AUDIO); i++)
 								{
 									ocDataSource = ocSrcGp.get_Source(WMEncoderLib.WMENC_SOURCE_TYPE.WMENC_AUDIO, i);
-									ocDataSource.MarkIn = iMicrosecondsToStart;
+									ocDataSource.MarkIn = iMillisecondsToStart;
 								}//end for
 								for(short i=0; i < ocSrcGp.get_SourceCount(WMEncoderLib.WMENC_SOURCE_TYPE.WMENC_VIDEO); i++)
 								{
 									ocVideoSource = (WMEncoderLib.IWMEncVideoSource2) ocSrcGp.get_Source(WMEncoderLib.WMENC_SOURCE_TYPE.WMENC_VIDEO, i);
-									ocVideoSource.MarkIn = iMicrosecondsToStart;
+									ocVideoSource.MarkIn = iMillisecondsToStart;
 								}//end for
 								// The start position is only stored once the mark-in has been
 								// applied.
